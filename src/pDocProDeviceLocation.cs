@@ -49,7 +49,7 @@ namespace pDocProDeviceLocation
             _isLocationFind = true;
             try
             {
-                GetLocationLatitideLangitude(e);
+                GetLocationLatitudeLongitude(e);
             }
             catch (Exception ex)
             {
@@ -60,10 +60,10 @@ namespace pDocProDeviceLocation
         } 
 
         /// <summary>
-        /// Get Latitude and Langitude of location.
+        /// Get Latitude and Longitude of location.
         /// </summary>
         /// <param name="e">Location Events</param>
-        private static void GetLocationLatitideLangitude(GeoPositionStatusChangedEventArgs e)
+        private static void GetLocationLatitudeLongitude(GeoPositionStatusChangedEventArgs e)
         {
            
             if (GeoPositionPermission.Denied == Watcher.Permission)
